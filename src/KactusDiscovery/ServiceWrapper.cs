@@ -1,0 +1,25 @@
+using System.ServiceModel;
+
+namespace KactusDiscovery
+{
+    /// <summary>
+    /// Abre un canal cliente WCF del contrato T hacia el servidor de aplicaciones,
+    /// sobre net.tcp, que da la sesión que el contrato requiere
+    /// </summary>
+    public class ServiceWrapper<T>
+    {
+        /// <summary>
+        /// valueA es el nombre del servidor de aplicaciones, valueB su puerto TCP
+        /// </summary>
+        public ServiceWrapper(string valueA, string valueB)
+        {
+            NetTcpBinding binding = new NetTcpBinding();
+            EndpointAddress address = new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name);
+            this.Channel = new ChannelFactory<T>(binding, address).CreateChannel();
+        }
+        /// <summary>
+        /// Canal hacia el servidor, también IClientChannel
+        /// </summary>
+        public T Channel { get; private set; }
+    }
+}
