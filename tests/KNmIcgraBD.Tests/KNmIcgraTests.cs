@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.ServiceModel;
-using System.Text;
 using Xunit;
 using KNmIcgraBD;
 
@@ -23,12 +22,13 @@ namespace KNmIcgraBD.Tests
             this.host.Abort();
         }
 
-        void LogIn()
+        object LogIn()
         {
             this.client.Set_Appserver("localhost", Port.ToString());
             object data_out;
             string txtError;
             Assert.Equal(0, this.client.ProgramLogin(new object[] { "usuario" }, out data_out, out txtError));
+            return data_out;
         }
 
         void RestartServer()
@@ -40,11 +40,9 @@ namespace KNmIcgraBD.Tests
         [Fact]
         public void ConnectAndLogIn()
         {
-            this.client.Set_Appserver("localhost", Port.ToString());
+            Assert.Equal("usuario", ((object[])this.LogIn())[0]);
             object data_out;
             string txtError;
-            Assert.Equal(0, this.client.ProgramLogin(new object[] { "usuario" }, out data_out, out txtError));
-            Assert.Equal("usuario", ((object[])data_out)[0]);
             Assert.Equal(1, this.client.ProgramLogin(new object[] { "" }, out data_out, out txtError));
             Assert.Equal("Falta el usuario", txtError);
         }
