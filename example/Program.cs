@@ -22,7 +22,7 @@ namespace Example
                 string txtError;
                 int login = kactus.ProgramLogin(new object[] { args[2] }, out dataOut, out txtError);
                 Console.WriteLine("ProgramLogin: " + login + " [" + (dataOut is object[] ? string.Join(", ", (object[])dataOut) : dataOut) + "] " + txtError);
-                if (login == 1 || !string.IsNullOrEmpty(txtError))
+                if (login != 0)
                     return 1;
                 kactus.AsignaEmpresa(new object[] { args[3] });
                 int errorCount;

@@ -325,17 +325,16 @@ namespace KNmIcgraBD
             catch (CommunicationException e)
             {
                 // Connection and timeout errors are reported through the output values and not
-                // thrown. Callers must check p_txtError as well, because the return value is 0 in
-                // this case.
+                // thrown, with 1 as the error code.
                 p_data_out = 0;
                 p_txtError = e.Message;
-                return 0;
+                return 1;
             }
             catch (TimeoutException e)
             {
                 p_data_out = 0;
                 p_txtError = e.Message;
-                return 0;
+                return 1;
             }
             catch (Exception e)
             {
@@ -577,10 +576,8 @@ namespace KNmIcgraBD
             // values. Set_Appserver must have been called before any reconnect, or the rebuilt
             // channel gets null values.
             this.Set_Appserver(this.g_valueA, this.g_valueB);
-            // Only a result of 1 is treated as a failed login here. ProgramLogin swallows
-            // communication and timeout errors and returns 0, so a failed reconnect login goes
-            // unnoticed and the retried call runs on the new channel.
-            if (ProgramLogin(this.g_data_in, out this.g_data_out, out this.g_Txterror) == 1)
+            // Any result other than 0 is a failed login, and the call is not retried.
+            if (ProgramLogin(this.g_data_in, out this.g_data_out, out this.g_Txterror) != 0)
                 throw new COMException(this.g_Txterror);
         }
         /// <summary>
@@ -590,9 +587,11 @@ namespace KNmIcgraBD
         {
             this.g_valueA = valueA;
             this.g_valueB = valueB;
-            // Each call replaces the channel and leaves the previous one neither closed nor
-            // aborted. The contract requires a session, so server session state is lost with it,
-            // and that is why InicializaServer logs in again.
+            // Each call aborts the previous channel and replaces it. The contract requires a
+            // session, so server session state is lost with it, and that is why InicializaServer
+            // logs in again.
+            if (this.com != null)
+                ((IClientChannel)this.com).Abort();
             this.com = new ServiceWrapper<IAppServerService>(valueA, valueB).Channel;
         }
         private void OnChannelFaulted(object sender, EventArgs e)

@@ -45,6 +45,10 @@ namespace KNmIcgraBD.Tests
             string txtError;
             Assert.Equal(1, this.client.ProgramLogin(new object[] { "" }, out data_out, out txtError));
             Assert.Equal("Falta el usuario", txtError);
+            // A login whose session is lost reports an error code with the error's text.
+            this.RestartServer();
+            Assert.NotEqual(0, this.client.ProgramLogin(new object[] { "usuario" }, out data_out, out txtError));
+            Assert.NotEmpty(txtError);
         }
 
         [Fact]
