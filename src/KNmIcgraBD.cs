@@ -39,13 +39,13 @@ namespace KNmIcgraBD
         /// </summary>
         string g_Txterror;
         /// <summary>
-        /// Primer valor de conexión recibido en Set_Appserver
+        /// Nombre del servidor de aplicaciones recibido en Set_Appserver
         /// </summary>
-        string g_valueA;
+        string g_servidor;
         /// <summary>
-        /// Segundo valor de conexión recibido en Set_Appserver
+        /// Puerto TCP del servidor de aplicaciones recibido en Set_Appserver
         /// </summary>
-        string g_valueB;
+        string g_puerto;
         /// <summary>
         /// Mensaje de error cuando se pierde la conexión con el servidor
         /// </summary>
@@ -575,7 +575,7 @@ namespace KNmIcgraBD
             // Keeps the endpoint values so that a reconnect can rebuild the channel with the same
             // values. Set_Appserver must have been called before any reconnect, or the rebuilt
             // channel gets null values.
-            this.Set_Appserver(this.g_valueA, this.g_valueB);
+            this.Set_Appserver(this.g_servidor, this.g_puerto);
             // Any result other than 0 is a failed login, and the call is not retried.
             if (ProgramLogin(this.g_data_in, out this.g_data_out, out this.g_Txterror) != 0)
                 throw new COMException(this.g_Txterror);
@@ -585,8 +585,8 @@ namespace KNmIcgraBD
         /// </summary>
         public void Set_Appserver(string valueA, string valueB)
         {
-            this.g_valueA = valueA;
-            this.g_valueB = valueB;
+            this.g_servidor = valueA;
+            this.g_puerto = valueB;
             // Each call aborts the previous channel and replaces it. The contract requires a
             // session, so server session state is lost with it, and that is why InicializaServer
             // logs in again.

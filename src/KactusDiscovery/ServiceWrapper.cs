@@ -9,12 +9,12 @@ namespace KactusDiscovery
     public class ServiceWrapper<T>
     {
         /// <summary>
-        /// valueA es el nombre del servidor de aplicaciones, valueB su puerto TCP
+        /// servidor es el nombre del servidor de aplicaciones, puerto su puerto TCP
         /// </summary>
-        public ServiceWrapper(string valueA, string valueB)
+        public ServiceWrapper(string servidor, string puerto)
         {
             NetTcpBinding binding = new NetTcpBinding();
-            EndpointAddress address = new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name);
+            EndpointAddress address = new EndpointAddress("net.tcp://" + servidor + ":" + puerto + "/" + typeof(T).Name);
             this.Channel = new ChannelFactory<T>(binding, address).CreateChannel();
         }
         /// <summary>
