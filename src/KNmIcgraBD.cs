@@ -477,8 +477,7 @@ namespace KNmIcgraBD
             try
             {
                 object[] aDataIN = (object[])pDataIN;
-                int retorno = this.com.GenerarRMT(aDataIN);
-                return retorno;
+                return this.com.GenerarRMT(aDataIN);
             }
             catch (FaultException e)
             {
