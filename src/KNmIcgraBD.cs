@@ -153,7 +153,7 @@ namespace KNmIcgraBD
         {
             object[] objetoFinal;
             // Data must be either DBNull or object[]. Any other value makes the cast throw
-            // InvalidCastException, which becomes a COMException with the type name in front.
+            // InvalidCastException, which reaches the caller as it is: the cast is outside the try.
             if (!(Data is DBNull))
                 objetoFinal = (object[])Data;
             else
